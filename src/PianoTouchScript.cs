@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
-using Bridges;
 using System.Timers;
 using UnityEngine.UI;
 
