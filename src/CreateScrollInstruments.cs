@@ -40,8 +40,8 @@ public class CreateScrollInstruments : MonoBehaviour
 	private void GenerateButtons(int part)
 	{
 		// Pages hold Count/5 entries each, part picks the page, and part 5 runs to the end.
-		// Example: 23 instruments give adder 4; part 2 reads keys 9 to 11, and part 5 reads keys
-		// 21 to 22.
+		// Example: 23 instruments give adder 4; part 2 reads keys 9 to 12, and part 5 reads keys
+		// 21 to 23.
 		int pieceSize = 5;
 		int adder = instrumentViewList.Count / pieceSize;
 
@@ -67,7 +67,7 @@ public class CreateScrollInstruments : MonoBehaviour
 	private IEnumerator DelayedGenerateButtons(float time, int indexBegin, int instrumentCount) {
 		yield return new WaitForSeconds (time);
 		// Every key in the range must exist, or the dictionary lookup throws.
-		for (int i = indexBegin; i < instrumentCount; i++) { 
+		for (int i = indexBegin; i <= instrumentCount; i++) { 
 			GameObject newButton = Instantiate(instrumentButton) as GameObject;
 			InstrumentButton button = newButton.GetComponent<InstrumentButton>();
 			button.GetComponentInParent<Image>().sprite = textures[PianoTouchScript.version];
@@ -88,7 +88,7 @@ public class CreateScrollInstruments : MonoBehaviour
 
 			// The opening sound plays once, on the last button, and each call adds another
 			// AudioSource.
-			if(i == instrumentCount-1)
+			if(i == instrumentCount)
 			{
 				AudioSource openingSound = gameObject.AddComponent <AudioSource>();
 				openingSound.clip = Resources.Load("MenuSounds/Open") as AudioClip;

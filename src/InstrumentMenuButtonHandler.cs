@@ -43,8 +43,8 @@ public class InstrumentMenuButtonHandler : MonoBehaviour {
 	public void HandleRightButton() {
 		GameObject.Find ("Left").GetComponent<Button> ().interactable = true;
 		if (currentPart < numberOfParts) {
-			initializer.Initialize (currentPart);
 			currentPart++;
+			initializer.Initialize (currentPart);
 			// The literal 5 matches numberOfParts; keep both in step, or Right is never disabled
 			// at the end.
 			if(currentPart == 5) {

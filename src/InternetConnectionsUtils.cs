@@ -10,9 +10,14 @@ public class InternetConnectionsUtils : MonoBehaviour {
     /// </summary>
     public static bool isInternet = false;
 
+    /// <summary>
+    /// The address asked; the scene may point it elsewhere.
+    /// </summary>
+    public string address = "http://google.com";
+
     IEnumerator checkInternetConnection(Action<bool> action)
     {
-        WWW www = new WWW("http://google.com");
+        WWW www = new WWW(address);
         yield return www;
         // Any request error counts as no connection.
         if (www.error != null)

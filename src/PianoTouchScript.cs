@@ -163,7 +163,7 @@ public class PianoTouchScript : MonoBehaviour {
 			else{
 				movedowntopbar = 90;
 			}
-			if(SongVariables.currentInstrumentId!=-1){
+			if(SongVariables.currentSongId!=-1){
 				// PlaySong blocks until the song ends, so it runs on its own thread; it must not
 				// touch Unity objects there.
 				Thread secondThread = new Thread(new ParameterizedThreadStart(PlaySong));

@@ -21,7 +21,7 @@ public class ResultLearnButtonHandler : MonoBehaviour
     {
         SongVariables.currentSongId = -1;
         clickSoundSource.Play();
-        Application.LoadLevel("MenuScene");
+        Application.LoadLevel("GuitarScene");
     }
 
     public void HandlePlayModeButton()

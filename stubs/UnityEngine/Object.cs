@@ -9,8 +9,15 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string objectName;
         internal bool destroyed;
+
+        /// <summary>A component's name is its object's name.</summary>
+        public string name
+        {
+            get { Component c = this as Component; return c != null && c.gameObject != null ? c.gameObject.name : objectName; }
+            set { objectName = value; }
+        }
 
         // As in Unity, a destroyed object compares equal to null.
         public static bool operator ==(Object a, Object b)
@@ -148,6 +155,8 @@ namespace UnityEngine
             if (newParent != null) newParent.children.Add(this);
         }
 
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int index) { return children[index]; }
         public void Translate(Vector3 translation) { position += translation; }
     }
 
