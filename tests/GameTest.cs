@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test gets a fresh install (its own data folder and player) and reads what the player prints.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    protected readonly string data = Path.Combine(Path.GetTempPath(), "guitar-game-test-" + Guid.NewGuid());
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("GUITAR_GAME_DATA", data);
+        Console.SetOut(output);
+        SongVariables.currentSongId = -1;
+        SongVariables.learn = SongVariables.listen = false;
+        SongVariables.difficulty = 3;
+        LocalNotification.Scheduled.Clear();
+        // A fresh install has asked for no ad yet.
+        typeof(FullScreenAdSource).GetField("wasRequest", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+    }
+
+    /// <summary>Opens a scene the way the game reaches it; the first-run tutorial counts as seen.</summary>
+    protected static void Open(string scene)
+    {
+        PlayerPrefs.SetInt("WasTutorial", 1);
+        Player.Open(scene);
+    }
+
+    protected static string Scene { get { return Application.loadedLevelName; } }
+
+    /// <summary>What the player printed while the commands ran.</summary>
+    protected string Do(params string[] commands)
+    {
+        int start = output.ToString().Length;
+        foreach (string command in commands) Player.Run(command);
+        return output.ToString().Substring(start);
+    }
+
+    /// <summary>Lets frames run until the condition holds, for at most the given seconds.</summary>
+    protected static bool Within(float seconds, Func<bool> condition)
+    {
+        for (float waited = 0; waited < seconds; waited += 0.05f)
+        {
+            if (condition()) return true;
+            Player.Wait(0.05f);
+        }
+        return condition();
+    }
+
+    public void Dispose()
+    {
+        Application.Quit();
+        SceneManager.Reset();
+        Console.SetOut(console);
+    }
+}
