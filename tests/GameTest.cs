@@ -28,14 +28,21 @@ public abstract class GameTest : IDisposable
         typeof(FullScreenAdSource).GetField("wasRequest", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
-    /// <summary>Opens a scene the way the game reaches it; the first-run tutorial counts as seen.</summary>
+    /// <summary>
+    /// Opens a scene the way the game reaches it; the first-run tutorial counts as seen. A song still
+    /// running is stopped first, as quitting the game does.
+    /// </summary>
     protected static void Open(string scene)
     {
+        Application.Quit();
         PlayerPrefs.SetInt("WasTutorial", 1);
         Player.Open(scene);
     }
 
     protected static string Scene { get { return Application.loadedLevelName; } }
+
+    /// <summary>All the player printed since the test began.</summary>
+    protected string Printed { get { return output.ToString(); } }
 
     /// <summary>What the player printed while the commands ran.</summary>
     protected string Do(params string[] commands)

@@ -166,6 +166,7 @@ namespace UnityEngine
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(original, map);
+            copy.name = original.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map.ToList())
             {
                 if (pair.Key is GameObject) continue;
@@ -186,7 +187,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject original, Dictionary<Object, Object> map)
         {
-            GameObject copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
+            GameObject copy = new GameObject(original.name) { tag = original.tag };
             copy.SetActive(original.activeSelf);
             map[original] = copy;
             map[original.transform] = copy.transform;

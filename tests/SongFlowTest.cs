@@ -1,0 +1,97 @@
+using System.Linq;
+using Xunit;
+
+public class SongFlowTest : GameTest
+{
+    [Fact]
+    public void SongListShowsACategoryWithStarsAndOpensOwnedSongsOrTheShop()
+    {
+        Open("PlaySongsMenu");
+        string list = Do("click Category2", "show");
+        Assert.Contains("Cash: 200", list);
+        Assert.Contains("Name: Jingle Bells - James Lord Pierpont", list);
+        Assert.DoesNotContain("Ode to Joy", list);
+        Assert.Contains("Price: 150", list);
+
+        list = Do("click Category0", "show");
+        Assert.Contains("Star1: <star_unearned>", list);
+        Assert.DoesNotContain("Jingle Bells", list);
+        Do("click Ode to Joy - Ludwig van Beethoven");
+        Assert.Equal("DifficultyScene", Scene);
+        Assert.Equal(1, SongVariables.currentSongId);
+
+        Open("PlaySongsMenu");
+        Do("click Category3", "click Greensleeves - Traditional");
+        Assert.Equal("BuyScene", Scene);
+        Assert.True(BuyMenuButtonHandler.isThatASong);
+        Assert.Equal(6, BuyMenuButtonHandler.productId);
+    }
+
+    [Fact]
+    public void APlayedSongScoresItsHitsAndTheResultPaysAndSavesTheBetterScore()
+    {
+        Open("PlaySongsMenu");
+        Do("click Twinkle Twinkle Little Star - Traditional", "click Mode2", "click level6");
+        Assert.Equal("GuitarScene", Scene);
+        Assert.False(SongVariables.learn || SongVariables.listen);
+        Do("tap B 2");
+        Assert.True(Within(5, () => Scene == "ResultScene"));
+
+        string result = Do("show");
+        // One hit of seven notes, a little late: 40 of 350 points.
+        Assert.Contains("Percentage: 11%", result);
+        Assert.Contains("Cash: 2", result);
+        Assert.Contains("Star1: <star_earned>", result);
+        Assert.Contains("Star2: <star_unearned>", result);
+        Assert.Equal(202, PaymentVariables.GetPlayersCash());
+        Assert.Equal(11, SongTextDatabase.Instance().GetSongById(2).Percentage);
+
+        Do("click Repeat");
+        Assert.Equal("GuitarScene", Scene);
+        Assert.Equal(2, SongVariables.currentSongId);
+        Assert.True(Within(5, () => Scene == "ResultScene"));
+        // No better score: an eighth of the score is paid and the saved best stays.
+        Assert.Contains("Percentage: 0%", Do("show"));
+        Assert.Equal(11, SongTextDatabase.Instance().GetSongById(2).Percentage);
+        Do("click Back");
+        Assert.Equal("GuitarScene", Scene);
+        Assert.Equal(-1, SongVariables.currentSongId);
+    }
+
+    [Fact]
+    public void DifficultyNeedsBothChoicesExceptForLearnAndBackClearsTheSong()
+    {
+        SongVariables.currentSongId = 1;
+        Open("DifficultyScene");
+        Do("click level4");
+        Assert.Equal("DifficultyScene", Scene);
+        Do("click Mode3");
+        Assert.Equal("GuitarScene", Scene);
+        Assert.Equal(4, SongVariables.difficulty);
+        Assert.True(SongVariables.listen);
+
+        Open("DifficultyScene");
+        Do("click Mode1");
+        Assert.Equal("GuitarScene", Scene);
+        Assert.True(SongVariables.learn);
+
+        Open("DifficultyScene");
+        Do("click Back");
+        Assert.Equal("PlaySongsMenu", Scene);
+        Assert.Equal(-1, SongVariables.currentSongId);
+    }
+
+    [Fact]
+    public void ListenModePlaysTheSongItselfAndStays()
+    {
+        SongVariables.currentSongId = 7;
+        SongVariables.listen = true;
+        SongVariables.difficulty = 6;
+        Open("GuitarScene");
+        Assert.True(Within(5, () => PianoTouchScript.Instance.songFinished));
+        Do("wait 0.3");
+        Assert.Equal("GuitarScene", Scene);
+        Assert.Contains("Synth: note on ch=1 n=60 v=127", Printed);
+        Assert.Contains("Synth: note on ch=1 n=64 v=127", Printed);
+    }
+}
