@@ -24,8 +24,9 @@ public abstract class GameTest : IDisposable
         SongVariables.learn = SongVariables.listen = false;
         SongVariables.difficulty = 3;
         LocalNotification.Scheduled.Clear();
-        // A fresh install has asked for no ad yet.
+        // A fresh start has asked for no ad yet and shows the first page of instruments.
         typeof(FullScreenAdSource).GetField("wasRequest", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(InstrumentMenuButtonHandler).GetField("currentPart", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
     }
 
     /// <summary>
