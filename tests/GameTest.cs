@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
         LocalNotification.Scheduled.Clear();
         // A fresh start has asked for no ad yet and shows the first page of instruments.
         typeof(FullScreenAdSource).GetField("wasRequest", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(FullScreenAd).GetField("source", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(InstrumentMenuButtonHandler).GetField("currentPart", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
     }
 
