@@ -34,6 +34,8 @@ public class SongFlowTest : GameTest
         Do("click Twinkle Twinkle Little Star - Traditional", "click Mode2", "click level6");
         Assert.Equal("GuitarScene", Scene);
         Assert.False(SongVariables.learn || SongVariables.listen);
+        // The first note, 60, falls due as the song starts.
+        Assert.True(Within(2, () => PianoTouchScript.Instance.shouldBePlayed[60]));
         Do("tap B 2");
         Assert.True(Within(5, () => Scene == "ResultScene"));
 
