@@ -124,7 +124,7 @@ public class FullScreenAdSource : MonoBehaviour, IFullScreenAdSource
 
     public void ResetTime()
     {
-        end = DateTime.Now;
+        begin = DateTime.Now;
     }
 
     #region respond methodsResponds

@@ -70,5 +70,7 @@ public abstract class GameTest : IDisposable
         Application.Quit();
         SceneManager.Reset();
         Console.SetOut(console);
+        try { Directory.Delete(data, true); }
+        catch (IOException) { }
     }
 }

@@ -26,7 +26,9 @@ public class ServicesTest : GameTest
         Assert.Contains("Title: Here is your 5", shown);
         Assert.Contains("[Continue] (not interactable)", shown);
         Assert.Equal(205, PaymentVariables.GetPlayersCash());
-        Do("click Exit");
+        // Leaving restarts the timer, however long the break took.
+        begin.SetValue(FullScreenAdSource.Instance(), DateTime.Now.AddSeconds(-200));
+        Do("click Exit", "wait 0.2");
         Assert.Equal("GuitarScene", Scene);
     }
 

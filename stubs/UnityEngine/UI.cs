@@ -94,7 +94,6 @@ namespace UnityEngine
     {
         float alpha = 1;
         public void SetAlpha(float value) { alpha = value; }
-        public float GetAlpha() { return alpha; }
     }
 
     /// <summary>Has no animation clips: a trigger is only reported.</summary>
