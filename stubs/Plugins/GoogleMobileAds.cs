@@ -6,8 +6,8 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public enum Gender { Unknown, Male, Female }
-    public enum AdPosition { Top, Bottom }
+    public enum Gender { Male }
+    public enum AdPosition { Top }
 
     public class AdSize
     {

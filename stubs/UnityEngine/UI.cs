@@ -128,10 +128,10 @@ namespace UnityEngine
         public float length = 0.25f;
     }
 
-    /// <summary>There is no sound device: a source with a clip reports it, one without plays nothing.</summary>
+    /// <summary>The game ships no sound clips, so a source plays nothing.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public void Play() { if (clip != null) Debug.Log("Sound " + clip.name); }
+        public void Play() { }
     }
 }
