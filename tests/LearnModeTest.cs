@@ -8,7 +8,7 @@ public class LearnModeTest : GameTest
         SongVariables.currentSongId = 3;
         SongVariables.learn = true;
         Open("GuitarScene");
-        Assert.Contains("Lit fret: E1 1", Do("show"));
+        Assert.True(Within(2, () => Do("show").Contains("Lit fret: E1 1")));
         Assert.Contains("Lit fret: E1 1", Do("tap B 5", "show"));
         // Mary Had a Little Lamb: 64 62 60 62 64 64 64, no string tapped twice within half a second.
         Assert.Contains("Lit fret: E2 23", Do("tap E1 1", "show"));

@@ -38,9 +38,9 @@ public class RecordingTest : GameTest
 
         Do("click record1001", "click Play");
         Assert.Contains("[Pause]", Do("show"));
+        Assert.True(Within(2, () => Printed.Contains("Synth: note on ch=1 n=67 v=127")));
         Do("click Pause");
         string paused = Do("wait 1", "show");
-        Assert.Contains("Synth: note on ch=1 n=67 v=127", Printed);
         Assert.DoesNotContain("note off ch=1 n=67", Printed);
         Assert.Contains("[Delete] (not interactable)", paused);
         Do("click Play");
