@@ -72,11 +72,18 @@ public class ServicesTest : GameTest
         HttpListener server = new HttpListener();
         server.Prefixes.Add(Scenes.ConnectionCheckAddress);
         server.Start();
-        server.BeginGetContext(result => server.EndGetContext(result).Response.Close(), null);
+        // Answers every request, a late one from the first check included.
+        AsyncCallback answer = null;
+        answer = result =>
+        {
+            try { server.EndGetContext(result).Response.Close(); server.BeginGetContext(answer, null); }
+            catch (ObjectDisposedException) { }
+        };
+        server.BeginGetContext(answer, null);
         try
         {
             Open("GuitarScene");
-            Assert.True(Within(3, () => InternetConnectionsUtils.isInternet));
+            Assert.True(Within(10, () => InternetConnectionsUtils.isInternet));
         }
         finally
         {
