@@ -54,14 +54,14 @@ public abstract class GameTest : IDisposable
         return output.ToString().Substring(start);
     }
 
-    /// <summary>Lets frames run until the condition holds, for at most the given seconds.</summary>
+    /// <summary>
+    /// Lets frames run until the condition holds, for at most the given seconds, then a few more so
+    /// that a scene just loaded has started.
+    /// </summary>
     protected static bool Within(float seconds, Func<bool> condition)
     {
-        for (float waited = 0; waited < seconds; waited += 0.05f)
-        {
-            if (condition()) return true;
-            Player.Wait(0.05f);
-        }
+        for (float waited = 0; waited < seconds && !condition(); waited += 0.05f) Player.Wait(0.05f);
+        Player.Wait(0);
         return condition();
     }
 
