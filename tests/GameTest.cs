@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -63,6 +64,15 @@ public abstract class GameTest : IDisposable
         for (float waited = 0; waited < seconds && !condition(); waited += 0.05f) Player.Wait(0.05f);
         Player.Wait(0);
         return condition();
+    }
+
+    /// <summary>
+    /// A learn song waits for the player forever; once it has lit its first note it can be stopped,
+    /// as leaving or quitting the game does.
+    /// </summary>
+    protected static bool LearnSongWaits()
+    {
+        return Within(3, () => PianoTouchScript.Instance.shouldBePlayed.Any(note => note));
     }
 
     public void Dispose()

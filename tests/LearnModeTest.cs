@@ -36,6 +36,7 @@ public class LearnModeTest : GameTest
         Do("click Repeat");
         Assert.Equal("GuitarScene", Scene);
         Assert.True(SongVariables.learn);
+        Assert.True(LearnSongWaits());
 
         Open("ResultLearnScene");
         Do("click PlayMode");

@@ -78,6 +78,7 @@ public class SongFlowTest : GameTest
         Do("click Mode1");
         Assert.Equal("GuitarScene", Scene);
         Assert.True(SongVariables.learn);
+        Assert.True(LearnSongWaits());
 
         Open("DifficultyScene");
         Do("click Back");
