@@ -10,10 +10,7 @@ public class InstrumentMenuButtonHandler : MonoBehaviour {
 	InstrumentInitializer initializer;
 
 	int numberOfParts = 5;
-	/// <summary>
-	/// Static, so the page index is kept across loads of this scene.
-	/// </summary>
-	static int currentPart = 0; 
+	int currentPart = 0; 
 
 	public void Start() {
 		clickSoundSource = gameObject.AddComponent<AudioSource>();

@@ -25,10 +25,9 @@ public abstract class GameTest : IDisposable
         SongVariables.learn = SongVariables.listen = false;
         SongVariables.difficulty = 3;
         LocalNotification.Scheduled.Clear();
-        // A fresh start has asked for no ad yet and shows the first page of instruments.
+        // A fresh start has asked for no ad yet.
         typeof(FullScreenAdSource).GetField("wasRequest", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         typeof(FullScreenAd).GetField("source", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        typeof(InstrumentMenuButtonHandler).GetField("currentPart", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
     }
 
     /// <summary>

@@ -40,6 +40,12 @@ public class ShopTest : GameTest
         listed.AddRange(Regex.Matches(page, "Name: (.*)").Cast<Match>().Select(m => m.Groups[1].Value.Trim()));
         Assert.Contains("[Right] (not interactable)", page);
         Assert.Equal(new InstrumentInitializer().getAllInstrumentModels().Values.Select(m => m.name), listed);
+
+        // A later visit pages on from the first page again.
+        Do("click Back");
+        Open("InstrumentsScene");
+        page = Do("click Right", "show");
+        Assert.Equal(listed.Skip(25).Take(25), Regex.Matches(page, "Name: (.*)").Cast<Match>().Select(m => m.Groups[1].Value.Trim()));
     }
 
     [Fact]
