@@ -37,9 +37,9 @@ public class MusicPlayer : MonoBehaviour
     string filepath = Application.persistentDataPath + "/records/";
 
     /// <summary>
-    /// Divides the 50 ms timer interval, so 4 gives a 12.5 ms tick.
+    /// Divides the 50 ms timer interval, so 5 gives a 10 ms tick, the song time each tick adds.
     /// </summary>
-    private double _tempoModifier = 4;            //tempo modifier; Default speed 
+    private double _tempoModifier = 5;            //tempo modifier; Default speed 
 
     int midiVolume = 120;                        // volume given to notes
     float midiSustain = 0.3f;                    // time until midi note is stopped 
@@ -149,7 +149,7 @@ public class MusicPlayer : MonoBehaviour
         //Create timer
         System.Timers.Timer myTimer = new System.Timers.Timer();
         myTimer.Elapsed += new ElapsedEventHandler(TimerMethod);
-        // At the default modifier 4 the interval is 12.5 ms while each tick adds 10 to the song
+        // At the default modifier 5 the interval is 10 ms, as much as each tick adds to the song
         // time.
         myTimer.Interval = (50 / _tempoModifier);
         myTimer.Enabled = true;
@@ -224,8 +224,8 @@ public class MusicPlayer : MonoBehaviour
         }
 
         // Finish is judged only by the last parsed note, so notes ending after it may still be
-        // sounding.
-        if (notes[notes.Count - 1].IsMuted)
+        // sounding; a take with no note is finished at once.
+        if (notes.Count == 0 || notes[notes.Count - 1].IsMuted)
         {
             _isFinished = true;
         }
@@ -274,6 +274,8 @@ public class MusicPlayer : MonoBehaviour
             if(pressAction.Equals("On"))
             {
                 Note note = new Note(time, noteId);
+                // A note the take never closed sounds for the player's sustain.
+                note.End = time + (int)(midiSustain * 1000);
                 result.Add(note);
     
             }

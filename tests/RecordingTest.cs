@@ -1,10 +1,24 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class RecordingTest : GameTest
 {
+    /// <summary>
+    /// The game's one player reads the records folder of the install it was made in, the first
+    /// test's; it is pointed at this test's install once the scene has made it.
+    /// </summary>
+    static void OpenRecordings()
+    {
+        Open("Recordings");
+        object player = typeof(MusicPlayer).GetField("PLAYER").GetValue(null);
+        typeof(MusicPlayer).GetField("filepath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player, Application.persistentDataPath + "/records/");
+    }
+
     [Fact]
     public void TapsWhileRecordingAreSavedAndTheIdAdvances()
     {
@@ -31,7 +45,7 @@ public class RecordingTest : GameTest
         Directory.CreateDirectory(Path.Combine(data, "records"));
         File.WriteAllText(Path.Combine(data, "records", "record1000.txt"), "1000.record1000\n0 On ch=1 n=60 v=80\n300 Off ch=1 n=60 v=0\n");
         File.WriteAllText(Path.Combine(data, "records", "record1001.txt"), "1001.record1001\n0 On ch=1 n=67 v=80\n600 Off ch=1 n=67 v=0\n");
-        Open("Recordings");
+        OpenRecordings();
         string list = Do("show");
         Assert.Contains("Name: record1000", list);
         Assert.Contains("Name: record1001", list);
@@ -54,5 +68,38 @@ public class RecordingTest : GameTest
         Assert.DoesNotContain("record", empty);
         Assert.Contains("[Play] (not interactable)", empty);
         Assert.Contains("[Delete] (not interactable)", empty);
+    }
+
+    [Fact]
+    public void ARecordingSoundsItsNotesAtTheirRecordedTimes()
+    {
+        Directory.CreateDirectory(Path.Combine(data, "records"));
+        File.WriteAllText(Path.Combine(data, "records", "record1000.txt"), "1000.record1000\n0 On ch=1 n=60 v=80\n300 Off ch=1 n=60 v=0\n1500 On ch=1 n=67 v=80\n1800 Off ch=1 n=67 v=0\n");
+        OpenRecordings();
+        Do("click record1000", "click Play");
+        Assert.True(Within(1, () => Printed.Contains("Synth: note on ch=1 n=60 v=127")));
+        Stopwatch clock = Stopwatch.StartNew();
+        Assert.True(Within(3, () => Printed.Contains("Synth: note on ch=1 n=67 v=127")));
+        Assert.InRange(clock.ElapsedMilliseconds, 1300, 1700);
+        Assert.True(Within(1, () => Printed.Contains("Synth: note off ch=1 n=67")));
+    }
+
+    [Fact]
+    public void ATakeStoppedRightAfterATapPlaysToItsEndAndATakeWithNoNoteEndsAtOnce()
+    {
+        Open("GuitarScene");
+        Do("toggle Record on", "tap B 2", "toggle Record off");
+        Directory.CreateDirectory(Path.Combine(data, "records"));
+        File.WriteAllText(Path.Combine(data, "records", "record1001.txt"), "1001.record1001\n0 Off ch=1 n=60 v=0\n");
+        OpenRecordings();
+        Do("click record1000", "click Play");
+        Assert.True(Within(2, () => Printed.Contains("Synth: note off ch=1 n=60")));
+        Assert.True(Within(1, () => !Do("show").Contains("[Play] (not interactable)")));
+        Do("click Play");
+        Assert.True(Within(2, () => Regex.Matches(Printed, "Synth: note off ch=1 n=60").Count == 2));
+
+        Assert.True(Within(1, () => !Do("show").Contains("[Play] (not interactable)")));
+        Do("click record1001", "click Play");
+        Assert.True(Within(1, () => !Do("show").Contains("[Play] (not interactable)")));
     }
 }
