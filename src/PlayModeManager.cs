@@ -158,15 +158,15 @@ public class PlayModeManager : MonoBehaviour, IForceQuittableThread
     }
 
     /// <summary>
-    /// Full score at on time, then 10 points less for each started 3000 ms: 1 ms late gives 40,
-    /// 3001 ms gives 30, 15000 ms gives 0, and later gives 0.
+    /// Full score within the first 3000 ms, then 10 points less for each further started 3000 ms:
+    /// 3000 ms late gives 50, 3001 ms gives 40, 15000 ms gives 10, and later gives 0.
     /// </summary>
     private int CalculateScore(NoteRect note)
     {
         int score = SCORE_PERFECT;
         int msSinceNoteStart = _currentTime - note.PlayTime;
         if (msSinceNoteStart < 0 || msSinceNoteStart > TIME_WORST) return 0;
-        while (msSinceNoteStart > 0)
+        while (msSinceNoteStart > TIME_DIFFERENTIAL)
         {
             score -= SCORE_DIFFERENTIAL;
             msSinceNoteStart -= TIME_DIFFERENTIAL;
