@@ -35,15 +35,15 @@ public class SongFlowTest : GameTest
         Do("click Twinkle Twinkle Little Star - Traditional", "click Mode2", "click level6");
         Assert.Equal("GuitarScene", Scene);
         Assert.False(SongVariables.learn || SongVariables.listen);
-        // The first note, 60, falls due as the song starts.
+        // The first note, 60, falls due just after the lead-in.
         Assert.True(Within(2, () => PianoTouchScript.Instance.shouldBePlayed[60]));
         Do("tap B 2");
         Assert.True(Within(5, () => Scene == "ResultScene"));
 
         string result = Do("show");
-        // One hit of seven notes scores at most 40 of 350 points, less the later it lands.
-        int percent = int.Parse(Regex.Match(result, "Percentage: ([0-9]+)%").Groups[1].Value);
-        Assert.InRange(percent, 2, 11);
+        // A prompt hit scores the full 50: one hit of seven notes is 14%.
+        int percent = 14;
+        Assert.Contains("Percentage: 14%", result);
         Assert.Contains("Cash: " + percent / 4, result);
         Assert.Contains("Star1: <star_earned>", result);
         Assert.Contains("Star2: <star_unearned>", result);
@@ -87,16 +87,17 @@ public class SongFlowTest : GameTest
     }
 
     [Fact]
-    public void ListenModePlaysTheSongItselfAndStays()
+    public void ListenModePlaysEveryNoteOfTheSongOnceInOrderAndStays()
     {
-        SongVariables.currentSongId = 7;
+        SongVariables.currentSongId = 2;
         SongVariables.listen = true;
         SongVariables.difficulty = 6;
         Open("GuitarScene");
         Assert.True(Within(5, () => PianoTouchScript.Instance.songFinished));
-        Do("wait 0.3");
+        string screen = Do("wait 0.3", "show");
         Assert.Equal("GuitarScene", Scene);
-        Assert.Contains("Synth: note on ch=1 n=60 v=127", Printed);
-        Assert.Contains("Synth: note on ch=1 n=64 v=127", Printed);
+        Assert.Equal(new[] { "60", "60", "67", "67", "69", "69", "67" },
+            Regex.Matches(Printed, "Synth: note on ch=1 n=([0-9]+) v=127").Cast<Match>().Select(m => m.Groups[1].Value));
+        Assert.DoesNotContain("Lit fret", screen);
     }
 }

@@ -173,12 +173,13 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            ThreadPool.QueueUserWorkItem(_ =>
+            // Its own thread, so a slow request holds none of the pool that the song timers run on.
+            new Thread(() =>
             {
                 try { using (WebClient client = new WebClient()) bytes = client.DownloadData(url); }
                 catch (Exception e) { error = e.Message; }
                 done = true;
-            });
+            }) { IsBackground = true }.Start();
         }
     }
 
