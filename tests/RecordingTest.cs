@@ -10,7 +10,9 @@ public class RecordingTest : GameTest
 {
     /// <summary>
     /// The game's one player reads the records folder of the install it was made in, the first
-    /// test's; it is pointed at this test's install once the scene has made it.
+    /// test's; it is pointed at this test's install once the scene has made it. PLAYER is read by
+    /// reflection: naming it here would let Mono run MusicPlayer's static set-up, which finds the
+    /// scene's buttons, before the scene is open.
     /// </summary>
     static void OpenRecordings()
     {
