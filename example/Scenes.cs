@@ -286,7 +286,7 @@ public static class Scenes
     static void Recordings()
     {
         GameObject menu = Menu();
-        // MusicPlayer looks these buttons up when its class is first used.
+        // MusicPlayer looks these buttons up when it plays.
         Button play = Press("Play", null), pause = Press("Pause", null), delete = Press("Delete", null);
         Obj("Player").AddComponent<MusicPlayer>();
 

@@ -3,7 +3,7 @@ using UnityEngine;
 public class BackButtonExit : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKey(KeyCode.Escape)) 
+		if (Input.GetKeyDown(KeyCode.Escape)) 
 		{
 			// Back quits only from GuitarScene with no song chosen; otherwise it clears the song
 			// and returns there.

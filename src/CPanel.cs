@@ -76,7 +76,7 @@ public class CPanel : MonoBehaviour {
                 gameObject.SetActive(false);
             }
             currentClip = String.Empty;
-            uiAnimation = -1;
+            uiAnimation--;
         }
     }
 }

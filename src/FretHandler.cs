@@ -66,7 +66,7 @@ public class FretHandler : MonoBehaviour
 
     void GetNextNumber(int i)
     {
-        int offset = 0;
+        int offset = -1;
 
         List<StringScript> matches = new List<StringScript>();
 
@@ -80,12 +80,12 @@ public class FretHandler : MonoBehaviour
             scrollPosition = PanelSlider.value - DISTANCE;
             float scrollPositionMin = scrollPosition >= -1 ? scrollPosition : -1;
 
-            int minIndex = ((int)ss.note) + Convert.ToInt32(24 * scrollPositionMax);
-            int maxIndex = Mathf.Abs(((int)ss.note) + Convert.ToInt32(24 * scrollPositionMin));
+            int minIndex = ((int)ss.note) + Convert.ToInt32(24 * scrollPositionMin);
+            int maxIndex = Mathf.Abs(((int)ss.note) + Convert.ToInt32(24 * scrollPositionMax));
 
-            // Each search starts from the previous hit, so the same value i is found at increasing
+            // Each search starts after the previous hit, so the same value i is found at increasing
             // positions across strings.
-            offset = Array.IndexOf(PianoTouchScript.midiNote, i, offset);
+            offset = Array.IndexOf(PianoTouchScript.midiNote, i, offset + 1);
 
             if (offset > minIndex && offset  < maxIndex)
             {
@@ -93,9 +93,9 @@ public class FretHandler : MonoBehaviour
             }
         }
 
-        // Random.value is in [0, 1], so the conversion gives 0 or 1 and rand becomes 0 or
-        // matches.Count.
-        rand = Convert.ToInt32(UnityEngine.Random.value) * matches.Count;
+        // Random.value is in [0, 1], so rand is one of the matches' indexes (matches.Count only
+        // when the value is exactly 1).
+        rand = (int)(UnityEngine.Random.value * matches.Count);
 
     }
     public int rand = 4;

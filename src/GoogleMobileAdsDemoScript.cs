@@ -37,8 +37,8 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 		this.version = PianoTouchScript.version;
 
 		if (Application.loadedLevelName.Equals("PlaySongsMenu")) {
-			RequestInterstitial();
-			ShowInterstitial();
+			// Update shows the interstitial requested below once it has loaded.
+			requested = true;
 		}
 		// Every Start requests a fresh interstitial and replaces the one held before, so one can
 		// load ahead of the timed show in Update.
@@ -58,11 +58,16 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 	{
 
 		timer += Time.deltaTime;
-		// The timer resets after each attempt whether or not an ad was ready, so attempts are at
-		// least 200 seconds apart.
-		if(SongVariables.currentSongId == -1 && timer >= INTERSTITIAL_TIME && Application.loadedLevelName.Equals("GuitarScene")){
-			RequestInterstitial();
+		if (requested && interstitial.IsLoaded()) {
+			requested = false;
 			ShowInterstitial();
+		}
+		// The timer resets after each attempt whether or not an ad was ready, so attempts are at
+		// least 200 seconds apart. Each attempt shows the preloaded interstitial and requests the
+		// next one.
+		if(SongVariables.currentSongId == -1 && timer >= INTERSTITIAL_TIME && Application.loadedLevelName.Equals("GuitarScene")){
+			ShowInterstitial();
+			RequestInterstitial();
 			timer = 0;
 		}
 	}
@@ -113,8 +118,11 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 			break;
 		}
 		
-		// Each call builds a new InterstitialAd, and the handlers are attached to that new object
-		// only.
+		// Each call destroys the interstitial held before and builds a new one, and the handlers are
+		// attached to that new object only.
+		if (interstitial != null) {
+			interstitial.Destroy ();
+		}
 		interstitial = new InterstitialAd (id);
 		this.interstitial.AdLoaded += this.HandleInterstitialLoaded;
 		this.interstitial.AdFailedToLoad += this.HandleInterstitialFailedToLoad;

@@ -17,14 +17,30 @@ public class MusicPlayer : MonoBehaviour
 
     }
     /// <summary>
-    /// Static initialisers look up the buttons once; Play looks them up again because scene objects
-    /// change.
+    /// Play looks the buttons up each time because scene objects change.
     /// </summary>
-    public static Button play = GameObject.Find("Play").GetComponent<Button>();
-    public static Button pause = GameObject.Find("Pause").GetComponent<Button>();
-    public static Button delete = GameObject.Find("Delete").GetComponent<Button>();
+    public static Button play;
+    public static Button pause;
+    public static Button delete;
 
-    public static MusicPlayer PLAYER = new MusicPlayer();
+    static MusicPlayer player;
+
+    /// <summary>
+    /// The shared player, made on first use and kept across scenes so that playback state survives
+    /// them.
+    /// </summary>
+    public static MusicPlayer PLAYER
+    {
+        get
+        {
+            if (player == null)
+            {
+                player = new GameObject().AddComponent<MusicPlayer>();
+                DontDestroyOnLoad(player);
+            }
+            return player;
+        }
+    }
 
     private int _songId = -1;
     bool _isPaused;
@@ -34,7 +50,7 @@ public class MusicPlayer : MonoBehaviour
     FileInfo file;
 
     private int _currentTime;
-    string filepath = Application.persistentDataPath + "/records/";
+    string filepath;
 
     /// <summary>
     /// Divides the 50 ms timer interval, so 5 gives a 10 ms tick, the song time each tick adds.
@@ -46,6 +62,7 @@ public class MusicPlayer : MonoBehaviour
 
     public void Awake()
     {
+       filepath = Application.persistentDataPath + "/records/";
        // Sends a MIDI program change on channel 2 to select the current instrument.
        CSharpSynthScript.ShortMessage(193, SongVariables.currentInstrumentId, 0);
     }
@@ -148,7 +165,8 @@ public class MusicPlayer : MonoBehaviour
 
         //Create timer
         System.Timers.Timer myTimer = new System.Timers.Timer();
-        myTimer.Elapsed += new ElapsedEventHandler(TimerMethod);
+        // Ticks that overlap on the pool take turns.
+        myTimer.Elapsed += (tick, args) => { lock (myTimer) TimerMethod(tick, args); };
         // At the default modifier 5 the interval is 10 ms, as much as each tick adds to the song
         // time.
         myTimer.Interval = (50 / _tempoModifier);
@@ -181,12 +199,18 @@ public class MusicPlayer : MonoBehaviour
         file = new FileInfo(filepath + filename + ".txt");
         
         StreamReader reader = file.OpenText();
-        // The first line holds the tempo and is skipped; only the remaining lines are notes.
-        String firstLine = reader.ReadLine();                                   // additional line with tempo 
-        string[] splitedLine = firstLine.Split('.');
+        try
+        {
+            // The first line holds the tempo and is skipped; only the remaining lines are notes.
+            String firstLine = reader.ReadLine();                                   // additional line with tempo 
+            string[] splitedLine = firstLine.Split('.');
 
-        this._stringNotes = reader.ReadToEnd(); 
-        reader.Close();
+            this._stringNotes = reader.ReadToEnd(); 
+        }
+        finally
+        {
+            reader.Close();
+        }
 
         return _stringNotes;
     }
@@ -281,11 +305,10 @@ public class MusicPlayer : MonoBehaviour
             }
             else if(pressAction.Equals("Off"))
             {
-                // An Off closes every open note that started earlier, not only the note with the
-                // matching id.
+                // An Off closes the open notes of its id that started earlier.
                 for (int j= 0; j < result.Count; j++)
                 { 
-                    if (!result[j].IsEndTimeSet && result[j].Start < time)
+                    if (!result[j].IsEndTimeSet && result[j].Start < time && result[j].MidiId == noteId)
                     {
                         result[j].End = time;
                         result[j].IsEndTimeSet = true;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Holds one note's start, end and MIDI id plus played, muted and end-set flags; End stays 0 until
 /// set, so check IsEndTimeSet before trusting it.
 /// </summary>
-public class Note : MonoBehaviour
+public class Note
 {
 	int _start;
 	int _end;

@@ -4,7 +4,7 @@ using System;
 /// <summary>
 /// Sorted by PlayTime; equal times compare as 0 so chord order is left to the sort.
 /// </summary>
-public class NoteRect : MonoBehaviour, IComparable<NoteRect> {
+public class NoteRect : IComparable<NoteRect> {
 
     private float _progress;
     private int _beatsProgress;

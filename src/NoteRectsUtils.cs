@@ -13,7 +13,8 @@ public class NoteRectsUtils : MonoBehaviour
     public NoteRectsUtils(int[] _midiNote)
     {
         midiNote = _midiNote;
-        LAST_NOTE = _midiNote.Length;
+        // The highest playable note: the last string's last fret.
+        LAST_NOTE = _midiNote[_midiNote.Length - 1];
     }
 
     public List<NoteRect> GenerateNotesFromString(String notesString, float oneBeatTime)
@@ -52,8 +53,8 @@ public class NoteRectsUtils : MonoBehaviour
                     //so to return correct --Note value in result (array), 
                     // I loose all below note=21 by calculatiing noteData mod LAST_NOTE
                     int noteData = int.Parse(splitedLine[3].Substring(2));
-                    // Lowers a note by octaves until it is no higher than LAST_NOTE, e.g. with 88
-                    // playable notes, 100 becomes 88.
+                    // Lowers a note by octaves until it is no higher than LAST_NOTE, e.g. with 86
+                    // the highest playable note, 100 becomes 76.
                     for (; noteData > this.LAST_NOTE; noteData -= 12) { }
                     // this is array which holds all playable notes
                     int noteId = Array.IndexOf(midiNote, noteData);
@@ -77,8 +78,8 @@ public class NoteRectsUtils : MonoBehaviour
                         for (int j = 0; j < notes.Count; j++)
                         {
                             // Start times are compared in scaled units, so the off time is scaled
-                            // the same way.
-                            if (!notes[j].IsEndTimeSet && notes[j].PlayTime < time * oneBeatTime)
+                            // the same way; only open notes of the same key end.
+                            if (!notes[j].IsEndTimeSet && notes[j].PlayTime < time * oneBeatTime && notes[j].ParentKeyId == noteId)
                             {
                                 notes[j].EndTime = (int)(time * oneBeatTime);
                                 notes[j].IsEndTimeSet = true;

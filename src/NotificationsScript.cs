@@ -21,6 +21,10 @@ public class NotificationsScript : MonoBehaviour {
 	/// add the same offset.
 	/// </summary>
 	private int idModifier = 1684;
+	/// <summary>
+	/// One generator for all the texts: generators made in the same tick repeat each other.
+	/// </summary>
+	private System.Random rng = new System.Random();
 	
 	// Use this for initialization
 	void Start () {
@@ -58,12 +62,16 @@ public class NotificationsScript : MonoBehaviour {
 		LocalNotification.CancelNotification (1 + idModifier);
 		LocalNotification.CancelNotification (2 + idModifier);
 		LocalNotification.CancelNotification (3 + idModifier);
+		LocalNotification.CancelNotification (4 + idModifier);
 		LocalNotification.CancelNotification (5 + idModifier);
+		LocalNotification.CancelNotification (6 + idModifier);
+		LocalNotification.CancelNotification (7 + idModifier);
 		LocalNotification.CancelNotification (8 + idModifier);
+		LocalNotification.CancelNotification (9 + idModifier);
+		LocalNotification.CancelNotification (10 + idModifier);
 		LocalNotification.CancelNotification (11 + idModifier);
-		LocalNotification.CancelNotification (16 + idModifier);
-		LocalNotification.CancelNotification (23 + idModifier);
-		LocalNotification.CancelNotification (30 + idModifier);
+		LocalNotification.CancelNotification (12 + idModifier);
+		LocalNotification.CancelNotification (13 + idModifier);
 		}
 
 	private bool WasNotificationsSet() {
@@ -112,7 +120,6 @@ public class NotificationsScript : MonoBehaviour {
 	
 	private string GetRandomNotification(DayOfWeek dayOfWeek) 
 	{
-		System.Random rng = new System.Random();
 		int index;
 		// Friday and Saturday have their own lists; every other day, Sunday included, uses the
 		// regular list.

@@ -215,7 +215,7 @@ public class PianoTouchScript : MonoBehaviour {
 			int note = (int)Strings[i].note <= 0 ? 1 : (int)Strings[i].note;
 			int noteIndex = note - index;
 			
-			if(noteIndex < 0 && noteIndex >= 24) {
+			if(noteIndex <= 0 && noteIndex > -24) {
 				Strings[i].gameObject.GetComponent<Animator>().SetTrigger("Vibrate");
 				break;
 			}

@@ -47,14 +47,14 @@ public class PlayModeManager : MonoBehaviour, IForceQuittableThread
 
     public void Start()
     {
-        // The timer's only reference is local and it is never stopped, so Quitting merely marks
-        // the game finished while the timer keeps running.
+        // The timer stops itself once the game is finished, Quitting included.
         Quitting = false;
         ChangeAllArrayElementsToVallue(ref _checkedCorrectlyPlayed, false);
-        // Subscribes every time Start is called and never unsubscribes.
+        // Unsubscribed once the game is finished.
         StringScript.OnCorrect += CheckIfCorrect;
         Timer positionTimer = new Timer();
-        positionTimer.Elapsed += TimerPlayMethod;
+        // A tick takes the lock that hits are reported under, so ticks and hits take turns.
+        positionTimer.Elapsed += (tick, args) => { lock (PianoTouchScript.Lock) TimerPlayMethod(tick, args); };
         positionTimer.Interval = _timerInterval;
         positionTimer.Enabled = true;
     }
@@ -74,6 +74,11 @@ public class PlayModeManager : MonoBehaviour, IForceQuittableThread
             _isGameFinished = true;
         }
         UpdateNoteState();
+        if (_isGameFinished)
+        {
+            ((Timer)source).Dispose();
+            StringScript.OnCorrect -= CheckIfCorrect;
+        }
     }
 
     private void CheckIfCorrect(int index)
@@ -140,10 +145,8 @@ public class PlayModeManager : MonoBehaviour, IForceQuittableThread
                 _correctrlyPlayed[PianoTouchScript.midiNote[note.ParentKeyId]] = true;
                 note.Score = CalculateScore(note);
                 note.IsPlayed = true;
-                // A hit clears every pending key, not only this one, so one press can score only
-                // one note per tick.
-                ChangeAllArrayElementsToVallue(ref _correctrlyPlayed, false);
-                ChangeAllArrayElementsToVallue(ref _checkedCorrectlyPlayed, false);
+                // The hit is used up on this note; hits on other keys wait for their own notes.
+                _checkedCorrectlyPlayed[PianoTouchScript.midiNote[note.ParentKeyId]] = false;
                 note.ShouldBePlayed = false;
             }
             else
@@ -197,8 +200,8 @@ public class PlayModeManager : MonoBehaviour, IForceQuittableThread
     public void SetCorrectlyPlayedArray(ref bool[] correctlyPlayed)
     {
         _correctrlyPlayed = correctlyPlayed;
-        // A private copy collects hits reported by StringScript and is cleared after each scored
-        // note.
+        // A private copy collects hits reported by StringScript; a key's hit is cleared when it
+        // scores a note.
         _checkedCorrectlyPlayed = new bool[correctlyPlayed.Length];
     }
 

@@ -7,14 +7,15 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A singleton that copies the bundled song text files into persistent storage once, or again when
-/// the bundled copy is newer, and reads them from the original list of FileInfo entries.
+/// the bundled copy is newer, and reads and writes the persistent copies named by the original list
+/// of FileInfo entries.
 /// </summary>
 public class SongDatabaseUpdated : MonoBehaviour, ISongSource {
 
 	FileInfo[] filesInformations;
 	private static SongDatabaseUpdated INSTANCE;
 
-	private SongDatabaseUpdated(){
+	void Awake(){
 		//copy song databases from Assets to Application.persistentDataPath
 
 		// open directory in which songs databases are placed
@@ -73,7 +74,7 @@ public class SongDatabaseUpdated : MonoBehaviour, ISongSource {
 		List<SongModel> list = new List<SongModel>();
 		foreach( FileInfo file in filesInformations )
 		{
-			StreamReader reader = new StreamReader(Path.Combine(file.Directory.ToString(), file.Name)); 
+			StreamReader reader = new StreamReader(Path.Combine(Application.persistentDataPath + "/songs/", file.Name)); 
 			string value = reader.ReadToEnd();
 			reader.Close();
 			// Each file is a single line of fields split on '.': id, owner, author, name, stars,
@@ -98,7 +99,7 @@ public class SongDatabaseUpdated : MonoBehaviour, ISongSource {
 		for(int i=0;i<songs.Count;i++){
 			// Songs are written back by position, so the list must keep the same order and count
 			// as filesInformations.
-			streamWriter = new StreamWriter(Path.Combine(filesInformations[i].Directory.ToString(), filesInformations[i].Name));
+			streamWriter = new StreamWriter(Path.Combine(Application.persistentDataPath + "/songs/", filesInformations[i].Name));
 			StringBuilder sb = new StringBuilder ();
 			sb.Append (songs [i].Id + ".");
 			sb.Append (songs [i].OwnerId + ".");

@@ -47,6 +47,8 @@ public class SongRecorder : MonoBehaviour
     {
         isOn = true;
         isRecordOn = true;
+        // A pause left from the last take does not stop this one's clock.
+        isPaused = false;
         // Ids start at 1000 and advance only after a successful save, so an empty take reuses the
         // same id.
         recordId = PlayerPrefs.GetInt("recordID", 1000);

@@ -14,11 +14,11 @@ public class SongTextDatabase : MonoBehaviour, ISongSource
     static SongTextDatabase db;
     string fileName = "database";
     /// <summary>
-    /// Runs when Unity creates the component: copies the bundled database into persistent storage
-    /// when no copy exists there yet or the bundled file was written more recently, so a newer
-    /// bundled file overwrites the stored scores.
+    /// Runs when the component wakes: copies the bundled database into persistent storage when no
+    /// copy exists there yet or the bundled file was written more recently, so a newer bundled file
+    /// overwrites the stored scores.
     /// </summary>
-    SongTextDatabase()
+    void Awake()
     {
         string filepath = Path.Combine(Application.persistentDataPath, fileName + ".txt");
         string streamingFilepath = (Path.Combine(Application.streamingAssetsPath, fileName + ".txt"));
@@ -116,9 +116,8 @@ public class SongTextDatabase : MonoBehaviour, ISongSource
         // Replaces by id and appends the new entry at the end, which changes its position within
         // its category in GetAllSongs.
         List<SongModel> songs = LoadAllFromDB();
-        // Forward removal skips the element that slides into index i, so of two adjacent
-        // duplicates only the first is removed.
-        for (int i = 0; i < songs.Count; i++)
+        // Walks backwards so that removals do not shift entries that have not been checked yet.
+        for (int i = songs.Count - 1; i >= 0; i--)
         {
             if (songs[i].Id == song.Id)
                 songs.RemoveAt(i);
@@ -150,8 +149,8 @@ public class SongTextDatabase : MonoBehaviour, ISongSource
             + fileName + ".txt");
         string txt = fileReader.ReadToEnd();
         fileReader.Close();
-        // An empty file still yields one empty record, and Int32.Parse then throws.
-        string[] songTexts = txt.Split(';');
+        // An empty file yields no record.
+        string[] songTexts = txt.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
         foreach (string songText in songTexts)
         {
             // Field text must not contain '.' or ';', since neither is escaped and an extra

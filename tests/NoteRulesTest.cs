@@ -9,15 +9,16 @@ public class NoteRulesTest
     readonly NoteRectsUtils utils = new NoteRectsUtils(midiNote);
 
     [Fact]
-    public void OnStartsANoteAndOffOrVelocityZeroEndsTheOpenOnes()
+    public void OnStartsANoteAndOffOrVelocityZeroEndsTheOpenOnesOfItsKey()
     {
         List<NoteRect> notes = utils.GenerateNotesFromString(
-            "0 On ch=1 n=50 v=90\n100 On ch=1 n=52 v=90\n300 Off ch=1 n=52 v=0\n400 On ch=1 n=55 v=90\n600 On ch=1 n=55 v=0\n700 On ch=1 n=57 v=90\nnot a note", 2f);
+            "0 On ch=1 n=50 v=90\n100 On ch=1 n=52 v=90\n300 Off ch=1 n=52 v=0\n400 On ch=1 n=55 v=90\n600 On ch=1 n=55 v=0\n700 On ch=1 n=57 v=90\n800 On ch=1 n=98 v=90\nnot a note", 2f);
 
-        Assert.Equal(new[] { 50 - 39, 52 - 39, 55 - 39, 57 - 39 }, notes.Select(n => n.ParentKeyId));
-        Assert.Equal(new[] { 0, 200, 800, 1400 }, notes.Select(n => n.PlayTime));
-        // An Off ends every note still open; v=0 acts as an Off; a note never ended lasts 220 beats.
-        Assert.Equal(new[] { 600, 600, 1200, 1400 + 440 }, notes.Select(n => n.EndTime));
+        // A note above the highest fret (86, the last entry) is taken down by octaves to 86.
+        Assert.Equal(new[] { 50 - 39, 52 - 39, 55 - 39, 57 - 39, midiNote.Length - 1 }, notes.Select(n => n.ParentKeyId));
+        Assert.Equal(new[] { 0, 200, 800, 1400, 1600 }, notes.Select(n => n.PlayTime));
+        // An Off ends the open notes of its own key; v=0 acts as an Off; a note never ended lasts 220 beats.
+        Assert.Equal(new[] { 440, 600, 1200, 1400 + 440, 1600 + 440 }, notes.Select(n => n.EndTime));
     }
 
     [Fact]

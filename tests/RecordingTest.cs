@@ -8,19 +8,6 @@ using Xunit;
 
 public class RecordingTest : GameTest
 {
-    /// <summary>
-    /// The game's one player reads the records folder of the install it was made in, the first
-    /// test's; it is pointed at this test's install once the scene has made it. PLAYER is read by
-    /// reflection: naming it here would let Mono run MusicPlayer's static set-up, which finds the
-    /// scene's buttons, before the scene is open.
-    /// </summary>
-    static void OpenRecordings()
-    {
-        Open("Recordings");
-        object player = typeof(MusicPlayer).GetField("PLAYER").GetValue(null);
-        typeof(MusicPlayer).GetField("filepath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player, Application.persistentDataPath + "/records/");
-    }
-
     [Fact]
     public void TapsWhileRecordingAreSavedAndTheIdAdvances()
     {
@@ -47,7 +34,7 @@ public class RecordingTest : GameTest
         Directory.CreateDirectory(Path.Combine(data, "records"));
         File.WriteAllText(Path.Combine(data, "records", "record1000.txt"), "1000.record1000\n0 On ch=1 n=60 v=80\n300 Off ch=1 n=60 v=0\n");
         File.WriteAllText(Path.Combine(data, "records", "record1001.txt"), "1001.record1001\n0 On ch=1 n=67 v=80\n600 Off ch=1 n=67 v=0\n");
-        OpenRecordings();
+        Open("Recordings");
         string list = Do("show");
         Assert.Contains("Name: record1000", list);
         Assert.Contains("Name: record1001", list);
@@ -77,7 +64,7 @@ public class RecordingTest : GameTest
     {
         Directory.CreateDirectory(Path.Combine(data, "records"));
         File.WriteAllText(Path.Combine(data, "records", "record1000.txt"), "1000.record1000\n0 On ch=1 n=60 v=80\n300 Off ch=1 n=60 v=0\n1500 On ch=1 n=67 v=80\n1800 Off ch=1 n=67 v=0\n");
-        OpenRecordings();
+        Open("Recordings");
         Do("click record1000", "click Play");
         Assert.True(Within(1, () => Printed.Contains("Synth: note on ch=1 n=60 v=127")));
         Stopwatch clock = Stopwatch.StartNew();
@@ -93,7 +80,7 @@ public class RecordingTest : GameTest
         Do("toggle Record on", "tap B 2", "toggle Record off");
         Directory.CreateDirectory(Path.Combine(data, "records"));
         File.WriteAllText(Path.Combine(data, "records", "record1001.txt"), "1001.record1001\n0 Off ch=1 n=60 v=0\n");
-        OpenRecordings();
+        Open("Recordings");
         Do("click record1000", "click Play");
         Assert.True(Within(2, () => Printed.Contains("Synth: note off ch=1 n=60")));
         Assert.True(Within(1, () => !Do("show").Contains("[Play] (not interactable)")));

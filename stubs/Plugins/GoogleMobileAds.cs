@@ -74,6 +74,9 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() { return loaded; }
 
+        /// <summary>Releases the ad; it can't be shown after.</summary>
+        public void Destroy() { loaded = false; }
+
         public new void Show()
         {
             base.Show();

@@ -20,6 +20,7 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         static List<MonoBehaviour> awakeLater;
         static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+        [ThreadStatic] static bool constructing;
 
         class Routine
         {
@@ -42,6 +43,20 @@ namespace UnityEngine
             if (method == null) return;
             try { method.Invoke(target, null); }
             catch (TargetInvocationException e) { Debug.Log("Exception in " + key + ": " + e.InnerException); }
+        }
+
+        /// <summary>Makes a component; its constructor and field initializers run as Unity runs them.</summary>
+        internal static Component Construct(Type type)
+        {
+            constructing = true;
+            try { return (Component)Activator.CreateInstance(type, true); }
+            finally { constructing = false; }
+        }
+
+        /// <summary>As in Unity, the API refuses calls from a component's constructor or field initializers.</summary>
+        internal static void RefuseInConstructor(string api)
+        {
+            if (constructing) throw new InvalidOperationException(api + " is not allowed to be called from a MonoBehaviour constructor (or instance field initializer), call it in Awake or Start instead.");
         }
 
         internal static void Awake(MonoBehaviour b)
@@ -96,7 +111,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in live.Where(b => !b.destroyed && b.enabled)) Send(b, "LateUpdate");
             foreach (Object o in toDestroy.ToList()) DestroyNow(o);
             toDestroy.Clear();
-            Input.held.Clear();
+            Input.EndFrame();
             if (pendingScene != null) LoadNow();
         }
 
@@ -193,7 +208,7 @@ namespace UnityEngine
             map[original.transform] = copy.transform;
             foreach (Component c in original.components.Skip(1))
             {
-                Component made = (Component)Activator.CreateInstance(c.GetType(), true);
+                Component made = Construct(c.GetType());
                 made.gameObject = copy;
                 copy.components.Add(made);
                 map[c] = made;

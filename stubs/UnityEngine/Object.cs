@@ -83,7 +83,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            T component = (T)Activator.CreateInstance(typeof(T), true);
+            T component = (T)Engine.Construct(typeof(T));
             component.gameObject = this;
             components.Add(component);
             if (component is MonoBehaviour b) Engine.Awake(b);
@@ -105,7 +105,7 @@ namespace UnityEngine
             return mine != null || transform.parent == null ? mine : transform.parent.gameObject.GetComponentInParent<T>();
         }
 
-        public static GameObject Find(string name) { return Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy); }
+        public static GameObject Find(string name) { Engine.RefuseInConstructor("Find"); return Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy); }
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray(); }
     }

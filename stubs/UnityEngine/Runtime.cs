@@ -20,6 +20,7 @@ namespace UnityEngine
         {
             get
             {
+                Engine.RefuseInConstructor("get_persistentDataPath");
                 string path = Environment.GetEnvironmentVariable("GUITAR_GAME_DATA");
                 if (string.IsNullOrEmpty(path))
                     path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GuitarGame");
@@ -28,7 +29,7 @@ namespace UnityEngine
             }
         }
 
-        public static string streamingAssetsPath { get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets"); } }
+        public static string streamingAssetsPath { get { Engine.RefuseInConstructor("get_streamingAssetsPath"); return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets"); } }
         public static string loadedLevelName { get { return Engine.sceneName; } }
 
         public static void LoadLevel(string name) { SceneManager.LoadScene(name); }
@@ -126,12 +127,22 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), heldBefore = new HashSet<KeyCode>();
 
-        /// <summary>The host holds a key down for the next frame.</summary>
+        /// <summary>The host holds a key down for the next frame; pressed again, it stays held.</summary>
         public static void Press(KeyCode key) { held.Add(key); }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
+
+        /// <summary>Only in the frame the key goes down.</summary>
+        public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !heldBefore.Contains(key); }
+
+        internal static void EndFrame()
+        {
+            heldBefore.Clear();
+            heldBefore.UnionWith(held);
+            held.Clear();
+        }
     }
 
     public static class Debug

@@ -82,6 +82,7 @@ public class LearnModeManager : MonoBehaviour, IForceQuittableThread
                 break;
             }
         }
+        StringScript.OnCorrect -= OnCorrectHandler;
     }
 
     private void OnCorrectHandler(int index)
@@ -118,7 +119,8 @@ public class LearnModeManager : MonoBehaviour, IForceQuittableThread
         foreach (var rect in notesToPlay)
         {
             toBePlayedLeft++;
-            if (_correctlyPlayed[PianoTouchScript.midiNote[rect.ParentKeyId]])
+            // Read under the lock that hits are written under, so each pass sees them and Quitting.
+            if (LockAndLoad(_correctlyPlayed, PianoTouchScript.midiNote[rect.ParentKeyId]))
             {
                 toBePlayedLeft--;
                 _shouldBePlayed[PianoTouchScript.midiNote[rect.ParentKeyId]] = false;
