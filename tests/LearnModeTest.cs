@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 public class LearnModeTest : GameTest
@@ -19,6 +21,21 @@ public class LearnModeTest : GameTest
         string result = Do("show");
         Assert.Contains("SongTitle: Mary Had a Little Lamb", result);
         Assert.Contains("Author: Traditional", result);
+    }
+
+    [Fact]
+    public void ACorrectNotePicksTheNextLitFretAmongTheStringsInView()
+    {
+        Open("GuitarScene");
+        Do("slide Fretboard 0");
+        // With the fretboard at 0, two strings' windows hold a 62 (G 8 and B 4).
+        HashSet<int> picks = new HashSet<int>();
+        for (int hit = 0; hit < 40; hit++)
+        {
+            StringScript.RaiseOnCorrect(62);
+            picks.Add(FretHandler.Instance.rand);
+        }
+        Assert.Equal(new[] { 0, 1 }, picks.OrderBy(pick => pick));
     }
 
     [Fact]

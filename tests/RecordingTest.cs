@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -26,6 +25,13 @@ public class RecordingTest : GameTest
 
         Do("toggle Record on", "toggle Record off");
         Assert.False(File.Exists(Path.Combine(data, "records", "record1001.txt")));
+
+        // A take paused and stopped leaves the next take's clock running.
+        Do("toggle Record on");
+        PianoTouchScript.Instance.recorder.PauseRecording();
+        Do("toggle Record off", "toggle Record on", "tap E1 1", "wait 0.3", "tap B 1", "toggle Record off");
+        ms = File.ReadAllLines(Path.Combine(data, "records", "record1001.txt")).Skip(1).Select(l => int.Parse(l.Split(' ')[0])).ToArray();
+        Assert.InRange(ms[1] - ms[0], 350, 700);
     }
 
     [Fact]
@@ -63,11 +69,14 @@ public class RecordingTest : GameTest
     public void ARecordingSoundsItsNotesAtTheirRecordedTimes()
     {
         Directory.CreateDirectory(Path.Combine(data, "records"));
-        File.WriteAllText(Path.Combine(data, "records", "record1000.txt"), "1000.record1000\n0 On ch=1 n=60 v=80\n300 Off ch=1 n=60 v=0\n1500 On ch=1 n=67 v=80\n1800 Off ch=1 n=67 v=0\n");
+        File.WriteAllText(Path.Combine(data, "records", "record1000.txt"), "1000.record1000\n0 On ch=1 n=60 v=80\n0 On ch=1 n=64 v=80\n300 Off ch=1 n=60 v=0\n1000 Off ch=1 n=64 v=0\n1500 On ch=1 n=67 v=80\n1800 Off ch=1 n=67 v=0\n");
         Open("Recordings");
         Do("click record1000", "click Play");
         Assert.True(Within(1, () => Printed.Contains("Synth: note on ch=1 n=60 v=127")));
         Stopwatch clock = Stopwatch.StartNew();
+        // 64 is held past 60's Off until its own.
+        Assert.True(Within(2, () => Printed.Contains("Synth: note off ch=1 n=64")));
+        Assert.InRange(clock.ElapsedMilliseconds, 700, 1200);
         Assert.True(Within(3, () => Printed.Contains("Synth: note on ch=1 n=67 v=127")));
         Assert.InRange(clock.ElapsedMilliseconds, 1300, 1700);
         Assert.True(Within(1, () => Printed.Contains("Synth: note off ch=1 n=67")));

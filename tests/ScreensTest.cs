@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ScreensTest : GameTest
@@ -55,6 +56,17 @@ public class ScreensTest : GameTest
         Open("PlaySongsMenu");
         Do("key escape");
         Assert.Equal("GuitarScene", Scene);
+
+        // A back key still held when the main screen opens does not quit it.
+        Open("PlaySongsMenu");
+        int before = Printed.Length;
+        for (int frame = 0; frame < 3; frame++)
+        {
+            Input.Press(KeyCode.Escape);
+            SceneManager.Step(0.02f);
+        }
+        Assert.Equal("GuitarScene", Scene);
+        Assert.DoesNotContain("Application.Quit", Printed.Substring(before));
 
         SongVariables.currentSongId = 2;
         SongVariables.difficulty = 6;

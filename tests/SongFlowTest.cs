@@ -1,5 +1,8 @@
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class SongFlowTest : GameTest
@@ -63,6 +66,26 @@ public class SongFlowTest : GameTest
     }
 
     [Fact]
+    public void TwoDueNotesHitTogetherBothScoreAndAnEndedSongLeavesNothingRunning()
+    {
+        Open("PlaySongsMenu");
+        Do("click Twinkle Twinkle Little Star - Traditional", "click Mode2", "click level3");
+        // Twinkle opens 60 60 67: once 67 is due, 60 (B 2) and 67 (E1 4) are hit at the same moment.
+        Assert.True(Within(3, () => PianoTouchScript.Instance.shouldBePlayed[60] && PianoTouchScript.Instance.shouldBePlayed[67]));
+        GameObject.Find("B 2").GetComponent<Button>().onClick.Invoke();
+        GameObject.Find("E1 4").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Within(5, () => Scene == "ResultScene"));
+        Assert.Contains("Percentage: 28%", Do("show"));
+
+        // The ended song's clock no longer writes the board, and it no longer listens for hits.
+        bool[] board = PianoTouchScript.Instance.shouldBePlayed;
+        board[0] = true;
+        Do("wait 0.2");
+        Assert.True(board[0]);
+        Assert.Null(typeof(StringScript).GetField("OnCorrect", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+    }
+
+    [Fact]
     public void DifficultyNeedsBothChoicesExceptForLearnAndBackClearsTheSong()
     {
         SongVariables.currentSongId = 1;
@@ -99,5 +122,7 @@ public class SongFlowTest : GameTest
         Assert.Equal(new[] { "60", "60", "67", "67", "69", "69", "67" },
             Regex.Matches(Printed, "Synth: note on ch=1 n=([0-9]+) v=127").Cast<Match>().Select(m => m.Groups[1].Value));
         Assert.DoesNotContain("Lit fret", screen);
+        // Each note sets its string vibrating.
+        Assert.Equal(7, Regex.Matches(Printed, "Animation Vibrate on ").Count);
     }
 }

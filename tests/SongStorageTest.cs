@@ -31,6 +31,11 @@ public class SongStorageTest : GameTest
         Assert.Equal(song.Notes, read.Notes);
         Assert.Equal(7, db.GetAllSongs().Count);
         Assert.Null(db.GetSongById(99));
+
+        // Removing every song leaves an empty store that still reads.
+        SongTextDatabase store = SongTextDatabase.Instance();
+        foreach (SongModel each in store.GetAllSongs()) store.RemoveSongById(each.Id);
+        Assert.Empty(store.GetAllSongs());
     }
 
     [Fact]
@@ -40,6 +45,14 @@ public class SongStorageTest : GameTest
         Assert.True(File.Exists(Path.Combine(data, "songs", "1.txt")));
         Assert.Equal("Ode to Joy", db.GetSongById(1).Name);
         Assert.Equal(2, db.GetAllSongs().Count);
+
+        // A saved song goes to the persistent copy, which later reads return; the bundled file stays.
+        SongModel song = db.GetSongById(1);
+        song.Stars = 3;
+        db.AddOrReplaceSong(song);
+        Assert.Equal(3, db.GetSongById(1).Stars);
+        Assert.StartsWith("1.1.Ludwig van Beethoven.Ode to Joy.3.", File.ReadAllText(Path.Combine(data, "songs", "1.txt")));
+        Assert.StartsWith("1.1.Ludwig van Beethoven.Ode to Joy.0.", File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "songs", "1.txt")));
     }
 
     [Fact]
