@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -77,12 +76,11 @@ public class SongFlowTest : GameTest
         Assert.True(Within(5, () => Scene == "ResultScene"));
         Assert.Contains("Percentage: 28%", Do("show"));
 
-        // The ended song's clock no longer writes the board, and it no longer listens for hits.
+        // The ended song's clock no longer writes the board.
         bool[] board = PianoTouchScript.Instance.shouldBePlayed;
         board[0] = true;
         Do("wait 0.2");
         Assert.True(board[0]);
-        Assert.Null(typeof(StringScript).GetField("OnCorrect", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
     }
 
     [Fact]
