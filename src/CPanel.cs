@@ -13,14 +13,14 @@ public class CPanel : MonoBehaviour {
 
     public static int uiAnimation = 0;
 
-    public void SetActive(bool a) {
-        if (gameObject.activeSelf == a)
+    public void SetActive(bool active) {
+        if (gameObject.activeSelf == active)
         {
             return;
         }
 
         currentClip = String.Empty;
-        if (!a)
+        if (!active)
         {
             // With no hide clip the panel turns off at once; otherwise it stays active until
             // Update finishes the hide clip.
@@ -35,7 +35,7 @@ public class CPanel : MonoBehaviour {
             }
         }
 
-        if (a)
+        if (active)
         {
             gameObject.SetActive(true);
             if (show != String.Empty)

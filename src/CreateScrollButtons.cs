@@ -187,14 +187,13 @@ public class CreateScrollButtons : MonoBehaviour
     public void VerifyPosition()
     {
       SongButton[] buttons = gameObject.GetComponentsInChildren<SongButton>();
-      // minValue holds the highest y and maxValue the lowest.
-      float minValue = buttons.Where(a => a.gameObject.transform.position.y == buttons.Max(b => b.gameObject.transform.position.y)).
+      float topY = buttons.Where(a => a.gameObject.transform.position.y == buttons.Max(b => b.gameObject.transform.position.y)).
         Select(c => c.gameObject.transform.position.y).FirstOrDefault(); 
 
-      float maxValue = buttons.Where(a => a.gameObject.transform.position.y == buttons.Min(b => b.gameObject.transform.position.y)).
+      float bottomY = buttons.Where(a => a.gameObject.transform.position.y == buttons.Min(b => b.gameObject.transform.position.y)).
         Select(c => c.gameObject.transform.position.y).FirstOrDefault(); 
 
-      if (minValue < STARTING_Y_POSITION || maxValue > 250f ) {
+      if (topY < STARTING_Y_POSITION || bottomY > 250f ) {
         gameObject.GetComponent<ScrollRect>().movementType = ScrollRect.MovementType.Clamped;
         StartCoroutine(ChangeMovementType());
       }

@@ -40,10 +40,10 @@ public class CreateScrollInstruments : MonoBehaviour
 	private void GenerateButtons(int part)
 	{
 		// Pages hold Count/5 entries each, part picks the page, and part 5 runs to the end.
-		// Example: 23 instruments give adder 4; part 2 reads keys 9 to 12, and part 5 reads keys
+		// Example: 23 instruments give partSize 4; part 2 reads keys 9 to 12, and part 5 reads keys
 		// 21 to 23.
-		int pieceSize = 5;
-		int adder = instrumentViewList.Count / pieceSize;
+		int numberOfParts = 5;
+		int partSize = instrumentViewList.Count / numberOfParts;
 
 		GameObject[] instrumentButtons = GameObject.FindGameObjectsWithTag("instrument-button"); 
 		foreach(GameObject item in instrumentButtons)
@@ -51,23 +51,23 @@ public class CreateScrollInstruments : MonoBehaviour
 			Destroy(item.gameObject);
 		}
 
-		int counter = 0;
-		// if last part, add remainds from count /5 to the counter
+		int indexEnd = 0;
+		// if last part, add remainds from count /5 to the end
 		if (part == 5) {
-			counter = instrumentViewList.Count;
+			indexEnd = instrumentViewList.Count;
 		} else {
-			counter = part * adder + adder;
+			indexEnd = part * partSize + partSize;
 		}
 
 		// Buttons are built after a yield, at least one frame later, once the Destroy calls above
 		// have run.
-		StartCoroutine (DelayedGenerateButtons (0.0f, 1 + part * adder, counter));
+		StartCoroutine (DelayedGenerateButtons (0.0f, 1 + part * partSize, indexEnd));
 	}
 
-	private IEnumerator DelayedGenerateButtons(float time, int indexBegin, int instrumentCount) {
+	private IEnumerator DelayedGenerateButtons(float time, int indexBegin, int indexEnd) {
 		yield return new WaitForSeconds (time);
 		// Every key in the range must exist, or the dictionary lookup throws.
-		for (int i = indexBegin; i <= instrumentCount; i++) { 
+		for (int i = indexBegin; i <= indexEnd; i++) { 
 			GameObject newButton = Instantiate(instrumentButton) as GameObject;
 			InstrumentButton button = newButton.GetComponent<InstrumentButton>();
 			button.GetComponentInParent<Image>().sprite = textures[PianoTouchScript.version];
@@ -88,7 +88,7 @@ public class CreateScrollInstruments : MonoBehaviour
 
 			// The opening sound plays once, on the last button, and each call adds another
 			// AudioSource.
-			if(i == instrumentCount)
+			if(i == indexEnd)
 			{
 				AudioSource openingSound = gameObject.AddComponent <AudioSource>();
 				openingSound.clip = Resources.Load("MenuSounds/Open") as AudioClip;

@@ -24,13 +24,13 @@ public class GuitarPanelMovementScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        var v = new UnityEngine.Vector3[4];
-        this.GuitarPanel.GetComponent<RectTransform>().GetWorldCorners(v);
+        var corners = new Vector3[4];
+        this.GuitarPanel.GetComponent<RectTransform>().GetWorldCorners(corners);
 
         // World corners run bottom-left, top-left, top-right, bottom-right, so entries 0 and 3
         // give the panel's horizontal extent.
-        this.Min = v[0].x;
-        this.Max = v[v.Length - 1].x;
+        this.Min = corners[0].x;
+        this.Max = corners[corners.Length - 1].x;
 
         this.TotalWidth = this.Max > this.Min ? this.Max - this.Min : this.Min - this.Max;
     }

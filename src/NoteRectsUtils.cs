@@ -63,14 +63,14 @@ public class NoteRectsUtils : MonoBehaviour
                     // A note-on with velocity zero acts as a note-off.
                     if (pressAction.Equals("On") && !velocity.Equals("v=0"))
                     {
-                        NoteRect n = new NoteRect(noteId);
+                        NoteRect noteRect = new NoteRect(noteId);
                         //PlayTime represent the start time of note
-                        n.PlayTime = (int)(time * oneBeatTime);
+                        noteRect.PlayTime = (int)(time * oneBeatTime);
 
                         //EndTime represent the end time of note. It will be set in next iteration
                         //Default note duration is 1 beat
-                        n.EndTime = n.PlayTime + (int)(220 * oneBeatTime);
-                        notes.Add(n);
+                        noteRect.EndTime = noteRect.PlayTime + (int)(220 * oneBeatTime);
+                        notes.Add(noteRect);
                     }
                     //Setting EndTime of note
                     else if (pressAction.Equals("Off") || pressAction.Equals("On") && velocity.Equals("v=0"))

@@ -15,7 +15,6 @@ public class PaymentVariables : MonoBehaviour {
 	/// balance; every accessor below calls it first.
 	/// </summary>
 	public static void InitPlayerPrefs(){
-		List<int>ids=new List<int>();
 		ISongSource db = SongTextDatabase.Instance ();
 		List<SongModel> Songs = db.GetAllSongs();
 
@@ -33,16 +32,16 @@ public class PaymentVariables : MonoBehaviour {
 			// A new player starts with a balance of 200.
 			PlayerPrefs.SetInt (cashId, 200);
 		}
-		InstrumentInitializer ia=new InstrumentInitializer();
-		int insNo=ia.getAllInstrumentModels().Count;
+		InstrumentInitializer initializer=new InstrumentInitializer();
+		int instrumentCount=initializer.getAllInstrumentModels().Count;
 		// The first fifth of the instruments, by integer division, start unlocked; with 12 models
 		// that is indices 0 and 1, and with fewer than 5 none are.
-		for (int i = 0; i < insNo / 5; i++) {
+		for (int i = 0; i < instrumentCount / 5; i++) {
 			if (!PlayerPrefs.HasKey (instrumentIdPrefix + i)) {
 				PlayerPrefs.SetInt (instrumentIdPrefix + i,1);
 			}
 		}
-		for (int i = insNo/5; i< insNo; i++) {
+		for (int i = instrumentCount/5; i< instrumentCount; i++) {
 			if (!PlayerPrefs.HasKey (instrumentIdPrefix + i)) {
 				PlayerPrefs.SetInt (instrumentIdPrefix + i,-1);
 			}
@@ -51,16 +50,16 @@ public class PaymentVariables : MonoBehaviour {
 
 	public static List<int> GetPlayerSongs(){
 		InitPlayerPrefs ();
-		List<int> song=new List<int>();
+		List<int> songIds=new List<int>();
 		ISongSource db = SongTextDatabase.Instance ();
 		List<SongModel> Songs = db.GetAllSongs();
 		for (int i = 0; i < Songs.Count; i++) {
-			int idss=PlayerPrefs.GetInt (songIdPrefix + Songs [i].Id);
-			if (idss == 1) {
-				song.Add (Songs[i].Id);
+			int ownership=PlayerPrefs.GetInt (songIdPrefix + Songs [i].Id);
+			if (ownership == 1) {
+				songIds.Add (Songs[i].Id);
 			}
 		}
-		return song;
+		return songIds;
 	}
 
 	public static bool IsSongEnable(int songId){

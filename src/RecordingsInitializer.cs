@@ -59,23 +59,23 @@ public class RecordingsInitializer : MonoBehaviour
 		}
 
 
-        int t = 0;
-        foreach (FileInfo f in fileInformations)
+        int position = 0;
+        foreach (FileInfo file in fileInformations)
         {
             RecordingsModel model = new RecordingsModel();
-            model.name = f.Name.Remove(f.Name.Length - 4);
+            model.name = file.Name.Remove(file.Name.Length - 4);
 			// Expects names of the form "record<number>"; the first 6 characters are dropped
 			// before parsing, and any other .txt file throws.
 			model.id = Int32.Parse(model.name.Substring(6));
 			// Keys are display positions 0..n-1, not recording ids.
-			models.Add(t++, model);
+			models.Add(position++, model);
 
         }
 
-		CreateScrollRecordings c = GameObject.Find ("ScrollView").GetComponent<CreateScrollRecordings>();
+		CreateScrollRecordings recordingsList = GameObject.Find ("ScrollView").GetComponent<CreateScrollRecordings>();
 		// Selects the first listed recording by default; this needs at least one file, which the
 		// earlier return guarantees.
-		c.CurrentRecordingId = models[0].id;
+		recordingsList.CurrentRecordingId = models[0].id;
 
         return models;
     }

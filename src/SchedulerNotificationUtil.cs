@@ -11,7 +11,7 @@ public class SchedulerNotificationUtil: MonoBehaviour
     /// Offsets notification ids so day ids 0..6 map to 65485..65491, apart from other notification
     /// ids.
     /// </summary>
-    private const int ID_MULTIPLIER = 65485;
+    private const int ID_OFFSET = 65485;
 
     private long nowTime;
 
@@ -20,7 +20,7 @@ public class SchedulerNotificationUtil: MonoBehaviour
     /// </summary>
     /// <param name="scheduleDayOfTheWeekId"> schedule day of the week id.</param>
     public void CancelSchedulerNotification(int scheduleDayOfTheWeekId){
-        LocalNotification.CancelNotification(scheduleDayOfTheWeekId + ID_MULTIPLIER);
+        LocalNotification.CancelNotification(scheduleDayOfTheWeekId + ID_OFFSET);
     }
 
 
@@ -53,7 +53,7 @@ public class SchedulerNotificationUtil: MonoBehaviour
     /// <param name="scheduleTimeFromNowInSeconds">Time from current date when scheduled date.</param>
     public void SetWeeklyNotification(int scheduleDayOfTheWeekId, long scheduleTimeFromNowInSeconds){
         // Repeats every WEEK_SECONDS (7*24*3600) after the first firing.
-        LocalNotification.SendRepeatingNotification(scheduleDayOfTheWeekId + ID_MULTIPLIER, scheduleTimeFromNowInSeconds, WEEK_SECONDS, "Guitar Lesson", "Scheduler: Time to learn!", new Color32(0xff, 0x44, 0x44, 255), true, true, true, string.Empty);
+        LocalNotification.SendRepeatingNotification(scheduleDayOfTheWeekId + ID_OFFSET, scheduleTimeFromNowInSeconds, WEEK_SECONDS, "Guitar Lesson", "Scheduler: Time to learn!", new Color32(0xff, 0x44, 0x44, 255), true, true, true, string.Empty);
     }
 
     /// <summary>
@@ -148,8 +148,8 @@ public class SchedulerNotificationUtil: MonoBehaviour
 
         // Both sides are converted to UTC so a daylight-saving shift does not skew the difference;
         // the int cast holds because the delay is at most about a week.
-        TimeSpan scheduleDate2 = date.ToUniversalTime() - DateTime.Now.ToUniversalTime();
-		return (int)scheduleDate2.TotalSeconds;
+        TimeSpan timeUntilSchedule = date.ToUniversalTime() - DateTime.Now.ToUniversalTime();
+		return (int)timeUntilSchedule.TotalSeconds;
 	}
 
 }

@@ -80,14 +80,14 @@ public class SongDatabaseUpdated : MonoBehaviour, ISongSource {
 			// Each file is a single line of fields split on '.': id, owner, author, name, stars,
 			// percentage, category, price, tempo, notes. Author, name and notes must contain no
 			// '.', or the fields shift.
-			string[] lines = value.Split('.');
-			SongModel song = new SongModel(int.Parse(lines[0]), int.Parse(lines[1]), lines[2], lines[3]);
-			song.Stars = int.Parse (lines [4]);
-			song.Percentage = int.Parse (lines [5]);
-			song.Category = int.Parse (lines [6]);
-			song.Price=int.Parse (lines [7]);
-			song.Tempo=int.Parse (lines [8]);
-			song.Notes=lines[9];
+			string[] fields = value.Split('.');
+			SongModel song = new SongModel(int.Parse(fields[0]), int.Parse(fields[1]), fields[2], fields[3]);
+			song.Stars = int.Parse (fields [4]);
+			song.Percentage = int.Parse (fields [5]);
+			song.Category = int.Parse (fields [6]);
+			song.Price=int.Parse (fields [7]);
+			song.Tempo=int.Parse (fields [8]);
+			song.Notes=fields[9];
 			list.Add (song);
 		}
 		return list;

@@ -75,10 +75,10 @@ public class SongRecorder : MonoBehaviour
         isPaused = false;
     }
 
-    public void AddNewTone(int n, bool isOn)
+    public void AddNewTone(int note, bool isOn)
     {
         // The timestamp is milliseconds since recording start. Example: 1.25 s gives 1250.
-        Tone tone = new Tone((int)(seconds * 1000f), isOn, 1, n, 80);
+        Tone tone = new Tone((int)(seconds * 1000f), isOn, 1, note, 80);
         tones.Enqueue(tone);
         lastTone = new Tone(tone);
     }

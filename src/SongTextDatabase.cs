@@ -29,7 +29,7 @@ public class SongTextDatabase : MonoBehaviour, ISongSource
             if (streamingFilepath.Contains("://"))
             {
                 WWW www = new WWW(streamingFilepath);
-                // Busy-waits until the download finishes; the constructor blocks until then.
+                // Busy-waits until the download finishes; Awake blocks until then.
                 while (!www.isDone) { }
                 if (String.IsNullOrEmpty(www.error))
                     File.WriteAllBytes(filepath, www.bytes);
@@ -72,7 +72,7 @@ public class SongTextDatabase : MonoBehaviour, ISongSource
 
 
 
-        List<SongModel> listSecondPage = new List<SongModel>();
+        List<SongModel> sortedSongs = new List<SongModel>();
 
 
 
@@ -85,14 +85,14 @@ public class SongTextDatabase : MonoBehaviour, ISongSource
                 categorySongList[song.Category] = new List<SongModel>();
             categorySongList[song.Category].Add(song);
         }
-        foreach (List<SongModel> tmp in categorySongList)
+        foreach (List<SongModel> categorySongs in categorySongList)
         {
-            if (tmp == null)
+            if (categorySongs == null)
                 continue;
-            tmp.Reverse();
-            listSecondPage.AddRange(tmp);
+            categorySongs.Reverse();
+            sortedSongs.AddRange(categorySongs);
         }
-        return listSecondPage;
+        return sortedSongs;
     }
 
     /// <summary>

@@ -28,26 +28,26 @@ public class SongsMenuButtonHandler : MonoBehaviour {
         clickSoundSource.Play();
         // Each button passes its own fixed index from 0 to 3. The controller is looked up again on
         // every click.
-        CategoryController CC = GameObject.Find("CategoryController").GetComponent<CategoryController>();
-        CC.changeCategory(0);
+        CategoryController categoryController = GameObject.Find("CategoryController").GetComponent<CategoryController>();
+        categoryController.changeCategory(0);
     }
 
     public void Category1Button() {
         clickSoundSource.Play();
-        CategoryController CC = GameObject.Find("CategoryController").GetComponent<CategoryController>();
-        CC.changeCategory(1);
+        CategoryController categoryController = GameObject.Find("CategoryController").GetComponent<CategoryController>();
+        categoryController.changeCategory(1);
     }
 
     public void Category2Button() {
         clickSoundSource.Play();
-        CategoryController CC = GameObject.Find("CategoryController").GetComponent<CategoryController>();
-        CC.changeCategory(2);
+        CategoryController categoryController = GameObject.Find("CategoryController").GetComponent<CategoryController>();
+        categoryController.changeCategory(2);
     }
 
     public void Category3Button() {
         clickSoundSource.Play();
-        CategoryController CC = GameObject.Find("CategoryController").GetComponent<CategoryController>();
-        CC.changeCategory(3);
+        CategoryController categoryController = GameObject.Find("CategoryController").GetComponent<CategoryController>();
+        categoryController.changeCategory(3);
     }
 
     public void SliderBar() {

@@ -30,8 +30,8 @@ public class YourRecordingButtonHander : MonoBehaviour
 
     public void HandlePlayButton()
     {
-        CreateScrollRecordings c = GameObject.Find("ScrollView").GetComponent<CreateScrollRecordings>();
-        player.Play(c.CurrentRecordingId);
+        CreateScrollRecordings creator = GameObject.Find("ScrollView").GetComponent<CreateScrollRecordings>();
+        player.Play(creator.CurrentRecordingId);
         clickSoundSource.Play();
     }
 
@@ -44,12 +44,12 @@ public class YourRecordingButtonHander : MonoBehaviour
 
     public void HandleDeleteButton()
     {
-        CreateScrollRecordings c = GameObject.Find("ScrollView").GetComponent<CreateScrollRecordings>();
+        CreateScrollRecordings creator = GameObject.Find("ScrollView").GetComponent<CreateScrollRecordings>();
         // After deletion the list is rebuilt so that CurrentRecordingId points at an existing file
         // again.
-        player.DeleteSong(c.CurrentRecordingId);
-        RecordingsInitializer r = GameObject.Find("RecordingsManager").GetComponent<RecordingsInitializer>();
-        r.Initialize();
+        player.DeleteSong(creator.CurrentRecordingId);
+        RecordingsInitializer initializer = GameObject.Find("RecordingsManager").GetComponent<RecordingsInitializer>();
+        initializer.Initialize();
         clickSoundSource.Play();
     }
 
@@ -65,8 +65,8 @@ public class YourRecordingButtonHander : MonoBehaviour
             GameObject.Find("Pause").GetComponent<Button>().interactable = false;
             GameObject.Find("Delete").GetComponent<Button>().interactable = true;
         }
-        CreateScrollRecordings c = GameObject.Find("ScrollView").GetComponent<CreateScrollRecordings>();
-        if (c.IsListEmpty())
+        CreateScrollRecordings creator = GameObject.Find("ScrollView").GetComponent<CreateScrollRecordings>();
+        if (creator.IsListEmpty())
         {
             GameObject.Find("Play").GetComponent<Button>().interactable = false;
             GameObject.Find("Pause").GetComponent<Button>().interactable = false;

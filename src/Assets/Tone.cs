@@ -2,18 +2,18 @@ namespace Assets
 {
     class Tone
     {
-        private float miliseconds;
+        private float milliseconds;
         private bool isOn;
-        private int chanel;
-        private int n;
-        private int v;
+        private int channel;
+        private int note;
+        private int velocity;
 
-        public Tone(float ms, bool isOn, int ch, int n, int v) {
-            this.miliseconds = ms;
+        public Tone(float ms, bool isOn, int channel, int note, int velocity) {
+            this.milliseconds = ms;
             this.isOn = isOn;
-            this.chanel = ch;
-            this.n = n;
-            this.v = v;
+            this.channel = channel;
+            this.note = note;
+            this.velocity = velocity;
         }
 
         /// <summary>
@@ -21,27 +21,27 @@ namespace Assets
         /// tone unchanged.
         /// </summary>
         public Tone(Tone tone) {
-            this.miliseconds = tone.GetMiliseconds();
+            this.milliseconds = tone.GetMilliseconds();
             this.isOn = tone.GetIsOn();
-            this.chanel = tone.GetChanel();
-            this.v = tone.GetV();
-            this.n = tone.GetN();
+            this.channel = tone.GetChannel();
+            this.velocity = tone.GetVelocity();
+            this.note = tone.GetNote();
         }
 
-        private float GetMiliseconds() {
-            return this.miliseconds;
+        private float GetMilliseconds() {
+            return this.milliseconds;
         }
-        private int GetN()
+        private int GetNote()
         {
-            return this.n;
+            return this.note;
         }
-        private int GetV()
+        private int GetVelocity()
         {
-            return this.v;
+            return this.velocity;
         }
-        private int GetChanel()
+        private int GetChannel()
         {
-            return this.chanel;
+            return this.channel;
         }
 
         private bool GetIsOn()
@@ -56,14 +56,14 @@ namespace Assets
         public string GetToneInTextForm() {
             if (this.isOn)
             {
-                return this.miliseconds + " On ch=" + this.chanel + " n=" + this.n + " v=" + this.v;
+                return this.milliseconds + " On ch=" + this.channel + " n=" + this.note + " v=" + this.velocity;
             }
-            return this.miliseconds + " Off ch=" + this.chanel + " n=" + this.n + " v=" + this.v;
+            return this.milliseconds + " Off ch=" + this.channel + " n=" + this.note + " v=" + this.velocity;
         }
 
         internal void SetNewMsValue(float ms)
         {
-            this.miliseconds = ms;
+            this.milliseconds = ms;
         }
 
         internal void ChangeIsOn()
