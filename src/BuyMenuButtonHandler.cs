@@ -30,13 +30,13 @@ public class BuyMenuButtonHandler : MonoBehaviour {
 			GameObject.Find("Author").GetComponent<Text>().text = song.Author;
 
 		}else{
-			// Every instrument has a flat price of 20, and the label below shows the same figure.
+			// Every instrument has a flat price of 20.
 			price = 20;
 			Dictionary <int, InstrumentsModel> instrumentsModelsMap = new InstrumentInitializer().getAllInstrumentModels();
 			// Instrument models are keyed one above productId, so productId 0 reads entry 1.
 			InstrumentsModel current = instrumentsModelsMap[productId + 1];
 
-			GameObject.Find("Price").GetComponent<Text>().text = "20";
+			GameObject.Find("Price").GetComponent<Text>().text = price.ToString();
 			GameObject.Find("SongTitle").GetComponent<Text>().text = current.name;
 			GameObject.Find("Author").GetComponent<Text>().enabled = false; 
 		}

@@ -53,7 +53,7 @@ public class CreateScrollInstruments : MonoBehaviour
 
 		int indexEnd = 0;
 		// if last part, add remainds from count /5 to the end
-		if (part == 5) {
+		if (part == numberOfParts) {
 			indexEnd = instrumentViewList.Count;
 		} else {
 			indexEnd = part * partSize + partSize;

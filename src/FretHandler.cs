@@ -80,8 +80,8 @@ public class FretHandler : MonoBehaviour
             scrollPosition = PanelSlider.value - DISTANCE;
             float scrollPositionMin = scrollPosition >= -1 ? scrollPosition : -1;
 
-            int minIndex = ((int)ss.note) + Convert.ToInt32(24 * scrollPositionMin);
-            int maxIndex = Mathf.Abs(((int)ss.note) + Convert.ToInt32(24 * scrollPositionMax));
+            int minIndex = ((int)ss.note) + Convert.ToInt32(StringScript.STRING_SOUNDS_COUNT * scrollPositionMin);
+            int maxIndex = Mathf.Abs(((int)ss.note) + Convert.ToInt32(StringScript.STRING_SOUNDS_COUNT * scrollPositionMax));
 
             // Each search starts after the previous hit, so the same value i is found at increasing
             // positions across strings.

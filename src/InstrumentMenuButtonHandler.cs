@@ -42,9 +42,7 @@ public class InstrumentMenuButtonHandler : MonoBehaviour {
 		if (currentPart < numberOfParts) {
 			currentPart++;
 			initializer.Initialize (currentPart);
-			// The literal 5 matches numberOfParts; keep both in step, or Right is never disabled
-			// at the end.
-			if(currentPart == 5) {
+			if(currentPart == numberOfParts) {
 				GameObject.Find ("Right").GetComponent<Button> ().interactable = false;
 			}
 			clickSoundSource.Play ();

@@ -154,7 +154,7 @@ public class NoteRectsUtils : MonoBehaviour
         }
         // Percent of a maximum of 50 points per note; 10 notes scoring 400 give 80. An empty list
         // divides by zero.
-        int result = (int)(((float)score / (noteRects.Count * 50)) * 100);
+        int result = (int)(((float)score / (noteRects.Count * PlayModeManager.SCORE_PERFECT)) * 100);
         return result;
     }
 

@@ -175,8 +175,8 @@ public class PianoTouchScript : MonoBehaviour {
 			movedowntopbar = 90;
 		}
 
-		if (PlayerPrefs.HasKey ("SelectedBackground")) {
-			int currentBgIndex = PlayerPrefs.GetInt ("SelectedBackground");
+		if (PlayerPrefs.HasKey (ApplicationGlobals.SELECTED_BACKGROUND)) {
+			int currentBgIndex = PlayerPrefs.GetInt (ApplicationGlobals.SELECTED_BACKGROUND);
 			if (currentBgIndex < 0) {
 				// A negative stored index means pick a random background; Random.value times
 				// (Length-1), rounded, gives an index from 0 to Length-1, with both ends half as
@@ -215,7 +215,7 @@ public class PianoTouchScript : MonoBehaviour {
 			int note = (int)Strings[i].note <= 0 ? 1 : (int)Strings[i].note;
 			int noteIndex = note - index;
 			
-			if(noteIndex <= 0 && noteIndex > -24) {
+			if(noteIndex <= 0 && noteIndex > -StringScript.STRING_SOUNDS_COUNT) {
 				Strings[i].gameObject.GetComponent<Animator>().SetTrigger("Vibrate");
 				break;
 			}
@@ -400,7 +400,7 @@ public class PianoTouchScript : MonoBehaviour {
     private void FillMidiNotes(int iteration, int value)
     {
         object savingNotesLock = new object();
-        for (int j = iteration * 24; j < iteration * 24 + 24; j++)
+        for (int j = iteration * StringScript.STRING_SOUNDS_COUNT; j < iteration * StringScript.STRING_SOUNDS_COUNT + StringScript.STRING_SOUNDS_COUNT; j++)
         {
             midiNote[j] = value++;
         }

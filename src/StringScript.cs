@@ -31,7 +31,7 @@ public class StringScript : MonoBehaviour
 
 
     private SongRecorder recorder;
-    private int[] midiNote = new int[144];
+    private int[] midiNote = new int[PianoTouchScript.SOUNDS_COUNT];
     public Strings note = Strings.E1;
 
 
