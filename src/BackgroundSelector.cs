@@ -24,7 +24,7 @@ public class BackgroundSelector : MonoBehaviour {
 		SelectedBackground = PlayerPrefs.HasKey(ApplicationGlobals.SELECTED_BACKGROUND) ? 
 			PlayerPrefs.GetInt(ApplicationGlobals.SELECTED_BACKGROUND) : -1;
 
-		IsRandom = SelectedBackground < 0 ? true : false;
+		IsRandom = SelectedBackground < 0;
 		if (!IsRandom) MoveBorder (SelectedBackground);
 
 		// Setting isOn fires the toggle's onValueChanged listeners.

@@ -231,7 +231,7 @@ public class MusicPlayer : MonoBehaviour
                 if (!note.IsPlayed)
                 {
                     // 145 is note-on and 129 note-off on the same channel as the program change.
-                    CSharpSynthScript.ShortMessage(145, (byte)note.MidiId,(byte)127);
+                    CSharpSynthScript.ShortMessage(145, (byte)note.MidiId,127);
                     note.IsPlayed = true;
 
                     UnityEngine.Debug.Log("PlayedNote :" + note.MidiId);

@@ -139,7 +139,7 @@ public class PianoTouchScript : MonoBehaviour {
 		Strings = FindObjectsOfType<StringScript> ();
 		// 192 is the MIDI Program Change status and its low nibble is the channel, so this sets
 		// channel 1 to the chosen instrument.
-		CSharpSynthScript.ShortMessage((byte)(192 | midiInstrumentIndex), SongVariables.currentInstrumentId, (byte)0); // Program Change
+		CSharpSynthScript.ShortMessage((byte)(192 | midiInstrumentIndex), SongVariables.currentInstrumentId, 0); // Program Change
 		
 		clickSoundSource = gameObject.AddComponent<AudioSource>();
 		clickSoundSource.clip = Resources.Load("MenuSounds/Button1") as AudioClip;
@@ -181,12 +181,12 @@ public class PianoTouchScript : MonoBehaviour {
 				// A negative stored index means pick a random background; Random.value times
 				// (Length-1), rounded, gives an index from 0 to Length-1, with both ends half as
 				// likely.
-				Background.GetComponent<Image>().sprite = Backgrounds [(int)Mathf.RoundToInt (Random.value * (Backgrounds.Length - 1))];
+				Background.GetComponent<Image>().sprite = Backgrounds [Mathf.RoundToInt (Random.value * (Backgrounds.Length - 1))];
 			} else {
 				Background.GetComponent<Image>().sprite = Backgrounds [currentBgIndex];
 			}
 		} else {
-			Background.GetComponent<Image>().sprite = Backgrounds [(int)Mathf.RoundToInt(Random.value * (Backgrounds.Length - 1))];
+			Background.GetComponent<Image>().sprite = Backgrounds [Mathf.RoundToInt(Random.value * (Backgrounds.Length - 1))];
 		}
 
 		Buttons.GetComponent<Animator> ().SetTrigger ("MenuSlideIn");
@@ -232,7 +232,7 @@ public class PianoTouchScript : MonoBehaviour {
 			for(int i=0;i<PianoTouchScript.SOUNDS_COUNT;i++){
 				if(shouldBePlayed[midiNote[i]] && !autoPlay[midiNote[i]]){
 					// 128+17 is status 145, Note On for channel 1 at full velocity 127.
-					CSharpSynthScript.ShortMessage((byte)(128+17), (byte)midiNote[i], (byte)127);
+					CSharpSynthScript.ShortMessage(128+17, (byte)midiNote[i], 127);
 					autoPlay[midiNote[i]] = true;
 					// The note-off is delayed by midiSustain seconds through a coroutine.
 					StartCoroutine(NoteOffEnumerator(i));
@@ -257,7 +257,7 @@ public class PianoTouchScript : MonoBehaviour {
 				} else {
 					
 					// 129 is Note Off on channel 1, matching the Note On sent above.
-					CSharpSynthScript.ShortMessage((byte)(128+1), (byte)midiNote [i], (byte)0);
+					CSharpSynthScript.ShortMessage(128+1, (byte)midiNote [i], 0);
 					if (recorder.IsRecordingOn() )
 					{
 						recorder.AddNewTone(midiNote[i], false);
@@ -275,7 +275,7 @@ public class PianoTouchScript : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(midiSustain);
 		// Recorded as a tone release so a recording keeps note lengths.
-		CSharpSynthScript.ShortMessage((byte)(128+1), (byte)midiNote [i], (byte)0);
+		CSharpSynthScript.ShortMessage(128+1, (byte)midiNote [i], 0);
 		if(recorder.IsRecordingOn())
 		{
 			recorder.AddNewTone(midiNote[i], false);
@@ -399,7 +399,6 @@ public class PianoTouchScript : MonoBehaviour {
     /// </summary>
     private void FillMidiNotes(int iteration, int value)
     {
-        object savingNotesLock = new object();
         for (int j = iteration * StringScript.STRING_SOUNDS_COUNT; j < iteration * StringScript.STRING_SOUNDS_COUNT + StringScript.STRING_SOUNDS_COUNT; j++)
         {
             midiNote[j] = value++;
