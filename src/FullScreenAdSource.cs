@@ -127,7 +127,7 @@ public class FullScreenAdSource : MonoBehaviour, IFullScreenAdSource
         begin = DateTime.Now;
     }
 
-    #region respond methodsResponds
+    #region Interstitial callback handlers
     public void HandleInterstitialLoaded(object sender, EventArgs args)
     {
         print("HandleInterstitialLoaded event received.");
