@@ -10,7 +10,7 @@ using Assets;
 /// </summary>
 public class RecordingsInitializer : MonoBehaviour
 {
-	private List<RecordingsModel> instruments;
+	private List<RecordingsModel> recordings;
 	private CreateScrollRecordings creator;
 	
 	private string filepath;
